@@ -13,7 +13,7 @@ namespace CodeChops.LightResources;
 /// In a two-letter format.
 /// </summary>
 [WrapperValueObject<string>]
-public sealed partial class LanguageCode : IParsable<LanguageCode>
+public sealed partial class LanguageCode : WrapperValueObject<string>, IEquatable<LanguageCode>, IParsable<LanguageCode>
 {
     /// <summary>
     /// Exactly two ASCII letters of either case, so "en" and "EN" pass and "eng" or "e1" fail.
@@ -39,5 +39,25 @@ public sealed partial class LanguageCode : IParsable<LanguageCode>
         }
 
         this.Value = value;
+    }
+
+    public string Value { get; }
+
+    public override int GetHashCode() => this.Value.GetHashCode(this.StringComparison);
+
+    public override bool Equals(object? other) => other is LanguageCode otherStronglyTyped && this.Equals(otherStronglyTyped);
+
+    public bool Equals(LanguageCode? other) => other is not null && string.Equals(this.Value, other.Value, this.StringComparison);
+
+    /// <inheritdoc />
+    public static LanguageCode Parse(string s, IFormatProvider? provider) => new(s);
+
+    /// <summary>
+    /// Gives false, rather than throwing, for text that the constructor rejects.
+    /// </summary>
+    public static bool TryParse([NotNullWhen(true)] string? s, IFormatProvider? provider, [MaybeNullWhen(false)] out LanguageCode result)
+    {
+        result = s is not null && ValidationRegex().Match(s).Success ? new(s) : null;
+        return result is not null;
     }
 }

@@ -9,7 +9,7 @@ public static class ProxyInitializationExtensions
 	/// </summary>
 	public static IServiceCollection InitializeProxyImplementations(this IServiceCollection services)
 	{
-		AllDiscoveredImplementations.Initialize();
+		CodeChops.ImplementationDiscovery.ProxyImplementations.Initialize();
 		
 		return services;
 	}

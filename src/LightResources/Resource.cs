@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using CodeChops.ImplementationDiscovery;
 using CodeChops.MagicEnums;
@@ -28,6 +29,25 @@ public abstract partial record Resource<TSelf, TResourceEnum> :
 	private static string ThisResourceName { get; }
 	private static string ThisLanguageCode { get; }
 
+	/// <summary>
+	/// A resource for one culture is named after the resource for any language, followed by that
+	/// culture's identifier: ButtonResourceFR beside ButtonResource. Reading every static string
+	/// property creates the members, also those behind `=>` properties, before the first lookup.
+	/// </summary>
+	static Resource()
+	{
+		ThisResourceName = typeof(TSelf).Name;
+		DefaultResourceName = TResourceEnum.GetMembers()
+			.Select(resource => resource.Name)
+			.Where(name => name.Length < ThisResourceName.Length && ThisResourceName.StartsWith(name, StringComparison.Ordinal))
+			.MaxBy(name => name.Length) ?? ThisResourceName;
+		ThisLanguageCode = DefaultResourceName == ThisResourceName
+			? LightResourcesService.DefaultCultureIdentifier
+			: ThisResourceName[DefaultResourceName.Length..];
+
+		foreach (var property in typeof(TSelf).GetProperties(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly).Where(property => property.PropertyType == typeof(string)))
+			property.GetValue(null);
+	}
 
 	// We can just forward the implementation to the default implementations of MagicStringEnum.
 	/// <exception cref="ArgumentException">Multiple members exist with the same name.</exception><exception cref="ArgumentNullException" />
@@ -41,6 +61,16 @@ public abstract partial record Resource<TSelf, TResourceEnum> :
 	/// <exception cref="ArgumentNullException" />
 	protected static string GetOrCreateMember(string name) 
 		=> GetOrCreateMember(name: name!, value: name);
+
+	/// <summary>
+	/// Registers this resource's own member. The resource for any language then gives the current
+	/// culture's text, where that differs.
+	/// </summary>
+	private static string GetOrCreateMember(string value, string? name, Func<TSelf>? memberCreator = null)
+	{
+		var member = MagicStringEnum<TSelf>.GetOrCreateMember(name, value, memberCreator);
+		return DefaultResourceName == ThisResourceName ? GetSingleMember(member.Name) : member;
+	}
 
 	/// <summary>
 	/// Retrieves the localized string for this resource.
@@ -72,9 +102,31 @@ public abstract partial record Resource<TSelf, TResourceEnum> :
 			return false;
 		}
 
-		// The lookup returns the base enum interface, so it is cast back to TSelf.
-		member = (TSelf?)instance;
-		return true;
+		// The lookup may give the current culture's member, of another type: this resource's own
+		// member is given instead.
+		return MagicStringEnum<TSelf>.TryGetSingleMember(name, out member);
+	}
+
+	/// <summary>
+	/// Looks the member up in the resource for the current culture, where that is another one, else
+	/// in this resource.
+	/// </summary>
+	private static bool TryGetSingleMember(string name, [NotNullWhen(true)] out IMagicEnum<string>? member)
+	{
+		var cultureIdentifier = LightResourcesService.CurrentCultureIdentifier;
+		if (cultureIdentifier != ThisLanguageCode && TResourceEnum.TryGetSingleMember(DefaultResourceName + cultureIdentifier, out var cultureResource))
+		{
+			// The resource is known by its type alone. Its GetMembers runs its static constructor
+			// first, which creates its members.
+			var cultureMembers = (IEnumerable<IMember<string>>)typeof(Resource<,>).MakeGenericType(cultureResource.Value.Type, typeof(TResourceEnum))
+				.GetMethod(nameof(GetMembers), Type.EmptyTypes)!.Invoke(null, null)!;
+			member = cultureMembers.FirstOrDefault(cultureMember => cultureMember.Name == name) as IMagicEnum<string>;
+			if (member is not null)
+				return true;
+		}
+
+		member = MagicStringEnum<TSelf>.TryGetSingleMember(name, out var ownMember) ? ownMember : null;
+		return member is not null;
 	}
 
 	/// <summary>

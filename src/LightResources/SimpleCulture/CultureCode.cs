@@ -33,7 +33,7 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 	public CultureCode(string value)
 	{
 		// Splitting on '-' gives ["en", "US"] for "en-US" and ["zh", "Hant", "TW"] for
-		// "zh-Hant-TW". Index 1 is therefore the second segment, whatever it holds.
+		// "zh-Hant-TW". The region, where there is one, is the last segment: a script has 4 letters.
 		var splitCode = value.Split('-').ToList();
 
 		// A null value throws on Split before this check is reached.
@@ -43,30 +43,21 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 		// Building the parts runs the LanguageCode and CountryCode constructors, so their format
 		// checks also apply to the segments.
 		this.LanguageCode = new(splitCode[0]);
-		this.CountryCode = new(splitCode[1]);
+		this.CountryCode = splitCode.Count > 1 && splitCode[^1].Length != 4 ? new(splitCode[^1]) : null;
 		// The full string is stored unchanged, and equality compares it ignoring case.
 		this.Value = value;
 	}
 
-	/// <summary>
-	/// Instances made by Deserialize only set Value, so this and CountryCode stay null for them.
-	/// </summary>
 	public LanguageCode LanguageCode { get; }
 
-	public CountryCode CountryCode { get; }
+	/// <summary>
+	/// Null where the code names no region, as in "en" or "zh-Hant".
+	/// </summary>
+	public CountryCode? CountryCode { get; }
 
 	#region Stronglytype to string
 	/// <inheritdoc />
 	public string Value { get; private init; }
-
-	/// <summary>
-	/// Only the serialization path uses this constructor. It skips both the regex and the splitting
-	/// into LanguageCode and CountryCode.
-	/// </summary>
-	[Obsolete("This constructor exists for deserialization purposes only.")]
-	private CultureCode()
-	{
-	}
 
 	/// <inheritdoc />
 	public override sealed string ToString() => this.Value;
@@ -97,10 +88,7 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 	string ISerializableDomainObject<CultureCode, string>.Serialize() => this.Value;
 
 	/// <inheritdoc />
-	static CultureCode ISerializableDomainObject<CultureCode, string>.Deserialize(string value)
-#pragma warning disable CS0618 // Obsolete constructor is intended for deserialization
-		=> new() { Value = value };
-#pragma warning restore CS0618
+	static CultureCode ISerializableDomainObject<CultureCode, string>.Deserialize(string value) => new(value);
 
 	#region Operators
 	/// <summary>
@@ -220,7 +208,7 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 #region Serialization
 	/// <summary>
 	/// System.Text.Json converter. Reading goes through Deserialize, so the resulting instance has
-	/// Value set but null LanguageCode and CountryCode.
+	/// the same parts as one made from the same text.
 	/// </summary>
 	private sealed class JsonConverter : System.Text.Json.Serialization.JsonConverter<CultureCode>
 	{
