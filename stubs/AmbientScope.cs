@@ -21,7 +21,6 @@ public abstract class AmbientScope<T> : IDisposable
 	private static T? DefaultScope { get; set; }
 
 	private T? Parent { get; set; }
-	private bool IsActive { get; set; }
 
 	protected AmbientScope(AmbientScopeOption option)
 	{
@@ -35,17 +34,15 @@ public abstract class AmbientScope<T> : IDisposable
 	{
 		this.Parent = CurrentScope.Value;
 		CurrentScope.Value = (T)this;
-		this.IsActive = true;
 	}
 
 	protected abstract void DisposeImplementation();
 
 	public void Dispose()
 	{
-		if (this.IsActive && CurrentScope.Value == this)
+		if (CurrentScope.Value == this)
 			CurrentScope.Value = this.Parent;
 
-		this.IsActive = false;
 		this.DisposeImplementation();
 	}
 }
