@@ -16,6 +16,10 @@ public class SimpleCultureTests
 		Assert.Throws<ArgumentException>(() => new CultureCode("EN-us"));
 		Assert.Throws<ArgumentException>(() => new CultureCode("e"));
 		Assert.False(LanguageCode.TryParse("eng", null, out _));
+		Assert.False(CountryCode.TryParse("n1", null, out _));
+		Assert.False(CultureCode.TryParse("EN-us", null, out _));
+		Assert.False(CultureCode.TryParse("en-USA".AsSpan(), null, out _));
+		Assert.False(CultureCode.TryParse("e"u8, null, out _));
 	}
 
 	[Theory]

@@ -145,10 +145,10 @@ public sealed partial class CountryCode : WrapperValueObject<string>, IComparabl
 	/// <inheritdoc />
 	public static bool TryParse([NotNullWhen(true)] string? s, IFormatProvider? provider, [MaybeNullWhen(false)] out CountryCode result)
 	{
-		// The helper only produces the string. The cast below runs the validating constructor, so
-		// malformed input throws here instead of returning false.
+		// The helper only produces the string. Malformed input gives false before the cast below
+		// runs the validating constructor.
 		var success = ParsingHelper.TryParse(s, provider, out string? decomposedResult);
-		if (success)
+		if (success && ValidationRegex().IsMatch(decomposedResult!))
 		{
 			// The explicit operator keeps a null string as a null result and validates anything
 			// else.
@@ -165,7 +165,7 @@ public sealed partial class CountryCode : WrapperValueObject<string>, IComparabl
 	{
 		// Same as the string overload, but the span is first turned into a string by the helper.
 		var success = ParsingHelper.TryParse(s, provider, out string? decomposedResult);
-		if (success)
+		if (success && ValidationRegex().IsMatch(decomposedResult!))
 		{
 			result = (CountryCode?)decomposedResult;
 			return true;
@@ -189,9 +189,9 @@ public sealed partial class CountryCode : WrapperValueObject<string>, IComparabl
 	/// <inheritdoc />
 	public static bool TryParse(ReadOnlySpan<byte> utf8Text, IFormatProvider? provider, [MaybeNullWhen(false)] out CountryCode result)
 	{
-		// The UTF-8 bytes are decoded to a string before the cast applies the format check.
+		// The UTF-8 bytes are decoded to a string before the format check.
 		var success = ParsingHelper.TryParse<string>(utf8Text, provider, out string? decomposedResult);
-		if (success)
+		if (success && ValidationRegex().IsMatch(decomposedResult!))
 		{
 			result = (CountryCode?)decomposedResult;
 			return true;

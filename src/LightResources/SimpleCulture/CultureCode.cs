@@ -146,13 +146,18 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 	/// <inheritdoc />
 	public static bool TryParse([NotNullWhen(true)] string? s, IFormatProvider? provider, [MaybeNullWhen(false)] out CultureCode result)
 	{
-		// The cast below runs the validating constructor, so invalid text throws rather than
-		// making TryParse return false.
+		// The cast below runs the validating constructor; text that it rejects gives false.
 		var success = ParsingHelper.TryParse(s, provider, out string? decomposedResult);
 		if (success)
 		{
-			result = (CultureCode?)decomposedResult;
-			return true;
+			try
+			{
+				result = (CultureCode?)decomposedResult;
+				return true;
+			}
+			catch (ArgumentException)
+			{
+			}
 		}
 
 		result = null;
@@ -166,8 +171,14 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 		var success = ParsingHelper.TryParse(s, provider, out string? decomposedResult);
 		if (success)
 		{
-			result = (CultureCode?)decomposedResult;
-			return true;
+			try
+			{
+				result = (CultureCode?)decomposedResult;
+				return true;
+			}
+			catch (ArgumentException)
+			{
+			}
 		}
 
 		result = null;
@@ -192,8 +203,14 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 		var success = ParsingHelper.TryParse<string>(utf8Text, provider, out string? decomposedResult);
 		if (success)
 		{
-			result = (CultureCode?)decomposedResult;
-			return true;
+			try
+			{
+				result = (CultureCode?)decomposedResult;
+				return true;
+			}
+			catch (ArgumentException)
+			{
+			}
 		}
 
 		result = null;
