@@ -76,8 +76,7 @@ public sealed partial class CountryCode : WrapperValueObject<string>, IComparabl
 
 		// Ordinal ignore-case comparison gives a culture-independent order, so "de" sorts before
 		// "NL" regardless of the current thread culture.
-		var result = string.Compare(this.Value, other.Value, this.StringComparison);
-		return result;
+		return string.Compare(this.Value, other.Value, this.StringComparison);
 	}
 
 	/// <inheritdoc />

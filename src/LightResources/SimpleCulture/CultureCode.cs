@@ -80,8 +80,7 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 
 		// The order is by the whole string, ignoring case. "en-GB" sorts before "en-US", and "en"
 		// sorts before both because it is a prefix.
-		var result = string.Compare(this.Value, other.Value, this.StringComparison);
-		return result;
+		return string.Compare(this.Value, other.Value, this.StringComparison);
 	}
 
 	/// <inheritdoc />
