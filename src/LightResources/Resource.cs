@@ -96,7 +96,7 @@ public abstract partial record Resource<TSelf, TResourceEnum> :
 	/// <inheritdoc cref="GetSingleMember"/>
 	public static bool TryGetSingleMember(string name, [NotNullWhen(true)] out TSelf? member)
 	{
-		if (!TryGetSingleMember(name!, out IMagicEnum<string>? instance))
+		if (!TryGetSingleMember(name!, out IMagicEnum<string>? _))
 		{
 			member = default;
 			return false;
