@@ -145,19 +145,10 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 	/// <inheritdoc />
 	public static bool TryParse([NotNullWhen(true)] string? s, IFormatProvider? provider, [MaybeNullWhen(false)] out CultureCode result)
 	{
-		// The cast below runs the validating constructor; text that it rejects gives false.
+		// TryCreate runs the validating constructor; text that it rejects gives false.
 		var success = ParsingHelper.TryParse(s, provider, out string? decomposedResult);
-		if (success)
-		{
-			try
-			{
-				result = (CultureCode?)decomposedResult;
-				return true;
-			}
-			catch (ArgumentException)
-			{
-			}
-		}
+		if (success && TryCreate(decomposedResult, out result))
+			return true;
 
 		result = null;
 		return false;
@@ -168,20 +159,28 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 	{
 		// Span input becomes a string first, then goes through the same validating cast.
 		var success = ParsingHelper.TryParse(s, provider, out string? decomposedResult);
-		if (success)
-		{
-			try
-			{
-				result = (CultureCode?)decomposedResult;
-				return true;
-			}
-			catch (ArgumentException)
-			{
-			}
-		}
+		if (success && TryCreate(decomposedResult, out result))
+			return true;
 
 		result = null;
 		return false;
+	}
+
+	/// <summary>
+	/// Casts through the validating constructor, giving false where it rejects the text.
+	/// </summary>
+	private static bool TryCreate(string? value, [MaybeNullWhen(false)] out CultureCode result)
+	{
+		try
+		{
+			result = (CultureCode?)value;
+			return true;
+		}
+		catch (ArgumentException)
+		{
+			result = null;
+			return false;
+		}
 	}
 
 	/// <inheritdoc cref="ISpanParsable{T}.Parse(string,IFormatProvider?)" />
@@ -200,17 +199,8 @@ public sealed partial class CultureCode : WrapperValueObject<string>, IComparabl
 	{
 		// The UTF-8 bytes are decoded to a string before the validating cast.
 		var success = ParsingHelper.TryParse<string>(utf8Text, provider, out string? decomposedResult);
-		if (success)
-		{
-			try
-			{
-				result = (CultureCode?)decomposedResult;
-				return true;
-			}
-			catch (ArgumentException)
-			{
-			}
-		}
+		if (success && TryCreate(decomposedResult, out result))
+			return true;
 
 		result = null;
 		return false;
